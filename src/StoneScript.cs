@@ -40,7 +40,7 @@ public class StoneScript : MonoBehaviour
         else if (col.CompareTag("Pickaxe2"))
         {
             // The block broken/score values are incremented
-            GameController.blocksBrokenP1 += 1;
+            GameController.blocksBrokenP2 += 1;
             GameController.score += 10;
             
             // UI Text gets updated
