@@ -179,10 +179,9 @@ public class GameController : MonoBehaviour
 
     void QuitGame()
     {
-        // && binds tighter than ||, so LeftMenuButton quits no matter what loseGame holds. Only
-        // RightMenuButton checks loseGame. The same buttons also trigger the restart in
-        // LoseTheGameBOTH during the same frame.
-        if(Input.GetButtonDown("LeftMenuButton") || Input.GetButtonDown("RightMenuButton") && loseGame == false)
+        // During a round either menu button quits. Once both players have lost, loseGame is set and
+        // the same buttons restart the game in LoseTheGameBOTH instead.
+        if((Input.GetButtonDown("LeftMenuButton") || Input.GetButtonDown("RightMenuButton")) && loseGame == false)
         {
             Debug.Log("QUIT BOI");
             Application.Quit();
@@ -249,12 +248,14 @@ public class GameController : MonoBehaviour
         //Checks for game refresh if players lose
         if(P1Lost == true && P2Lost == true)
         {
+            loseGame = true;
+
             if(Input.GetButtonDown("LeftMenuButton") || Input.GetButtonDown("RightMenuButton")){
                 // LoadScene takes effect after this frame, so the flags reset below belong to the
-                // old controller, which is about to be replaced.
+                // old controller, which is about to be replaced. loseGame stays set, so QuitGame
+                // does not quit in this frame.
                 SceneManager.LoadScene("Level1");
 
-                loseGame = false;
                 P1Lost = false;
                 P2Lost = false;
             }

@@ -250,6 +250,37 @@ public class GameTests
     }
 
     [Fact]
+    public void AfterBothLoseAMenuButtonStartsAFreshRound()
+    {
+        Place(game.hazardsP1[0], -4f, game.hazardSpawnsP1[0]);
+        Place(game.hazardsP2[0], 4f, game.hazardSpawnsP2[0]);
+        Program.Run(1f);
+        Assert.True(game.P1Lost && game.P2Lost);
+
+        Assert.True(Press("LeftMenuButton"));
+        Program.Run(Program.Frame);
+        GameController fresh = Object.FindObjectOfType<GameController>();
+        Assert.NotSame(game, fresh);
+        game = fresh;
+        Assert.Equal("012", Shown(game.P1Hearts));
+        Assert.Equal("012", Shown(game.P2Hearts));
+        Assert.Equal("Score: 0", game.scoreText.text);
+        Assert.Empty(Program.Obstacles());
+
+        Input.SetAxis("VerticalWS", -1f);
+        Assert.True(Program.Run(Program.Frame));
+        Assert.Equal(2, Player1.gridSpace);
+    }
+
+    [Fact]
+    public void DuringARoundEitherMenuButtonQuits()
+    {
+        Assert.False(Press("LeftMenuButton"));
+        Level1.Load();
+        Assert.False(Press("RightMenuButton"));
+    }
+
+    [Fact]
     public void AnObstacleThatLeavesTheFieldIsDestroyed()
     {
         GameObject obstacle = Place(game.hazardsP1[0], -7.5f, game.hazardSpawnsP1[1]);
