@@ -249,7 +249,6 @@ public class GameController : MonoBehaviour
         if(P1Lost == true && P2Lost == true)
         {
             loseGame = true;
-
             if(Input.GetButtonDown("LeftMenuButton") || Input.GetButtonDown("RightMenuButton")){
                 // LoadScene takes effect after this frame, so the flags reset below belong to the
                 // old controller, which is about to be replaced. loseGame stays set, so QuitGame
