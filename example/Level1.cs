@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Level1
 {
-    public static readonly string[] ToolNames = { "Shovel", "Pickaxe", "Hammer", "Sword" };
+    static readonly string[] ToolNames = { "Shovel", "Pickaxe", "Hammer", "Sword" };
 
     /// <summary>
     /// Registers Level1 with the engine, as GameController reloads it, and loads it.
