@@ -735,7 +735,11 @@ public class GameController : MonoBehaviour
                 // P1 hazards enter at x=6.389. HazardMovementP1 moves them toward -x.
                 Vector2 spawnPosition = new Vector2(6.389f, hazardSpawnLocationP1);
                 Quaternion spawnRotation = Quaternion.identity;
-                Instantiate(hazard, spawnPosition, spawnRotation);
+                // A loss during the wait stops the spawn that was already waiting.
+                if(P1Lost == false)
+                {
+                    Instantiate(hazard, spawnPosition, spawnRotation);
+                }
                 yield return new WaitForSeconds (hazardSpawnWaitP1);
             }
         }
@@ -754,7 +758,11 @@ public class GameController : MonoBehaviour
                 // P2 hazards enter at x=-6.389 and move toward +x, the mirror of P1.
                 Vector2 spawnPosition = new Vector2(-6.389f, hazardSpawnLocationP2);
                 Quaternion spawnRotation = Quaternion.identity;
-                Instantiate(hazard, spawnPosition, spawnRotation);
+                // A loss during the wait stops the spawn that was already waiting.
+                if(P2Lost == false)
+                {
+                    Instantiate(hazard, spawnPosition, spawnRotation);
+                }
                 yield return new WaitForSeconds (hazardSpawnWaitP2);
             }
         }

@@ -151,7 +151,8 @@ public class Player1Controller : MonoBehaviour
         
         Destroy(thisAttack);
 
-        canFire = true;
+        // A loss during the throw keeps firing locked.
+        canFire = !GameController.P1Lost;
     }
 
     private void OnTriggerEnter2D(Collider2D col)
@@ -189,7 +190,8 @@ public class Player1Controller : MonoBehaviour
 
         yield return new WaitForSeconds (0.25f);
 
-        canMove = true;
+        // A loss during the wait keeps movement locked.
+        canMove = !GameController.P1Lost;
 
         // Clears the axis value read before the lock, so a stale value is not used once movement
         // unlocks.

@@ -163,7 +163,8 @@ public class Player2Controller : MonoBehaviour
 
         yield return new WaitForSeconds (0.25f);
 
-        canMove = true;
+        // A loss during the wait keeps movement locked.
+        canMove = !GameController.P2Lost;
 
         movement = 0;
     }
@@ -189,6 +190,7 @@ public class Player2Controller : MonoBehaviour
         
         Destroy(thisAttack);
         
-        canFire = true;
+        // A loss during the throw keeps firing locked.
+        canFire = !GameController.P2Lost;
     }
 }

@@ -241,12 +241,30 @@ public class GameTests
         Assert.Same(game.attackToolsP1[4], Player1.attack);
         Assert.Equal("0", Shown(game.tools1));
 
-        // The spawn already waiting when player 1 lost still comes at 5 s; after it, none.
-        Program.Run(5f);
+        // Player 1's half gets no obstacle after the loss, not even the spawn already waiting.
         GameObject[] before = Program.Obstacles();
         Program.Run(6f);
         Assert.All(Program.Obstacles().Where(o => o.transform.position.y > 0f), o => Assert.Contains(o, before));
         Assert.True(Program.Obstacles().Count(o => o.transform.position.y < 0f) > before.Count(o => o.transform.position.y < 0f));
+    }
+
+    [Fact]
+    public void AMoveOrThrowUnderwayDoesNotUnlockAPlayerWhoLost()
+    {
+        // Each player steps down into an obstacle and throws at once, so both lose while the lane
+        // lock and the throw still run.
+        Place(game.hazardsP1[0], -5f, game.hazardSpawnsP1[1]);
+        Place(game.hazardsP2[0], 5f, game.hazardSpawnsP2[1]);
+        Input.SetAxis("VerticalWS", -1f);
+        Input.SetAxis("VerticalUPDOWN", -1f);
+        Press("LeftButtonBottom3", "RightButtonBottom3");
+        Program.Run(Program.Frame);
+        Assert.True(game.P1Lost && game.P2Lost);
+        for (int frame = 0; frame < 30; frame++)
+        {
+            Assert.False(Player1.canMove || Player1.canFire || Player2.canMove || Player2.canFire);
+            Program.Run(Program.Frame);
+        }
     }
 
     [Fact]
